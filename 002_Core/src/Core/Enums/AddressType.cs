@@ -1,0 +1,11 @@
+namespace SolmeTor.Core.Enums
+{
+    public enum AddressType
+    {
+        Other,
+        Mailing,
+        Residential,
+        Work,
+        Business
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SolmeTor.Core.Enums
+{
+    public enum Comparison
+    {
+        LessThan = -1,
+        Equal,
+        GreaterThan
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolmeTor.Core.Enums
+{
+    public enum DateFormat
+    {
+        YearMonthDay,
+        MonthDayYear
+    }
+}

@@ -1,0 +1,10 @@
+namespace SolmeTor.Core.Enums
+{
+    public enum DistanceType
+    {
+        Feet,    
+        Meters,
+        Miles,
+        Kilometers,
+    }
+}

@@ -1,0 +1,12 @@
+namespace SolmeTor.Core.Enums
+{
+    public enum ImageFileType
+    {
+        Other,
+        JPG,
+        TIFF,
+        GIF,
+        BMP,
+        PNG
+    }
+}

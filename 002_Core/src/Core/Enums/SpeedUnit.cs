@@ -1,0 +1,12 @@
+namespace SolmeTor.Core.Enums
+{
+    public enum SpeedUnit
+    {
+        Knots,
+        StatuteMilesPerHour,
+        KilometersPerHour,
+        KilometersPerSecond,
+        FeetPerSecond,
+        MetersPerSecond
+    }
+}

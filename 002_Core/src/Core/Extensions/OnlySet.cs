@@ -1,0 +1,9 @@
+namespace SolmeTor.Core.Extensions
+{
+    public enum OnlySet
+    {
+        Digits,
+        DigitsAndLetters,
+        Letters
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace SolmeTor.Core.Foundation.DataSources
+{
+    public enum DataSourceExceptionType
+    {
+        Unknown,
+        DataStoreException,
+        ArgumentException,
+        ConnectionException,
+        DataLogicException,
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolmeTor.Core
+{
+    public enum DisposableState
+    {
+        NotDisposed,
+        Disposing,
+        Disposed
+    }
+}

@@ -1,0 +1,10 @@
+namespace SolmeTor.Core.Foundation.Enums
+{
+    public enum RemoteStatus
+    {
+        Disconnected,
+        Connecting,
+        PendingReconnection,
+        Connected
+    }
+}

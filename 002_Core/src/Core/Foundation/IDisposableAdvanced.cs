@@ -1,0 +1,9 @@
+using System;
+
+namespace SolmeTor.Core
+{
+    public interface IDisposableAdvanced : IDisposable
+    {
+        DisposableState DisposeState { get; }
+    }
+}

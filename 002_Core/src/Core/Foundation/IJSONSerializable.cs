@@ -1,0 +1,10 @@
+using Newtonsoft.Json.Linq;
+
+namespace SolmeTor.Core
+{
+    public interface IJSONSerializable
+    {
+        JObject ToJSON();
+        void FromJSON(JObject jobj);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolmeTor.Core
+{
+    public interface IRetainable
+    {
+        void Retain();
+        void Release();
+    }
+}

@@ -1,0 +1,10 @@
+using SolmeTor.Core.Models;
+
+namespace SolmeTor.Core
+{
+    public interface IThingCreator<out T> : IThingCreator
+        where T : Thing
+    {
+        T ToThing();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolmeTor.Core.Foundation.Services
+{
+    public interface IService : IDisposableAdvanced
+    {
+        string Name { get; }
+    }
+}

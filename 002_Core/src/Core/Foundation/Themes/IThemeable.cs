@@ -1,0 +1,7 @@
+namespace SolmeTor.Core.Foundation.Themes
+{
+    public interface IThemeable
+    {
+        void ApplyTheme(ITheme theme);
+    }
+}

@@ -1,0 +1,11 @@
+namespace SolmeTor.Core.Foundation.Themes
+{
+    public enum ThemeType
+    {
+        Root,
+        Style,
+        Font,
+        Interaction,
+        Combo,
+    }    
+}

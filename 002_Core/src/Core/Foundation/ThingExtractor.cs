@@ -1,0 +1,4 @@
+namespace SolmeTor.Core
+{
+    public delegate T ThingExtractor<T>(object rawData);
+}

@@ -1,0 +1,7 @@
+namespace SolmeTor.Core.Foundation.ViewControllers
+{
+    public interface IViewControllerGeneric : IViewController
+    {
+        void ViewStateChanged(string propertyName);
+    }
+}

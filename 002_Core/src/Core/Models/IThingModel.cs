@@ -1,0 +1,7 @@
+namespace SolmeTor.Core.Models
+{
+    public interface IThingModel
+    {
+        string Id { get; set; }
+    }
+}

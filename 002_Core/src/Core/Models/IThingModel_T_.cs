@@ -1,0 +1,8 @@
+namespace SolmeTor.Core.Models
+{
+    public interface IThingModel<T> : IThingModel, IThingCreator<T>
+        where T : Thing
+    {
+        void FromThing(T thingModel);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolmeTor.Core.Models
+{
+    public enum NameAssumption
+    {
+        FirstNameIsFirst,
+        LastNameIsFirst
+    }
+}

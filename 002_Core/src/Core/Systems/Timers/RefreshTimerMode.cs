@@ -1,0 +1,9 @@
+namespace SolmeTor.Core.Systems.Timers
+{
+    public enum RefreshTimerMode
+    {
+        Quick,
+        Normal,
+        Manual
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolmeTor.Core
+{
+    public enum JSONFormat
+    {
+        None,
+        Indented
+    }
+}

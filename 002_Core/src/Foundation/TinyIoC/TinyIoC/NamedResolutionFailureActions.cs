@@ -1,0 +1,8 @@
+namespace TinyIoC
+{
+    public enum NamedResolutionFailureActions
+    {
+        AttemptUnnamedResolution,
+        Fail
+    }
+}

@@ -1,0 +1,9 @@
+namespace TinyIoC
+{
+    public enum UnregisteredResolutionActions
+    {
+        AttemptResolve,
+        Fail,
+        GenericsOnly
+    }
+}

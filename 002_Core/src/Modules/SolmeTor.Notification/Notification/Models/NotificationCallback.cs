@@ -1,0 +1,4 @@
+namespace SolmeTor.Notification.Models
+{
+	public delegate void NotificationCallback(NotificationItem item);
+}
