@@ -17,7 +17,7 @@ namespace SolmeTor.Core.DataSources
             }
             catch (Exception ex)
             {
-                throw new DataSourceException("Connection Exception", DataSourceExceptionType.ConnectionError, null, ex);
+                throw new DataSourceException("Connection Exception", DataSourceExceptionType.ConnectionException, null, ex);
             }
         }
 

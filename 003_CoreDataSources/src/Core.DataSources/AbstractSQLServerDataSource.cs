@@ -51,11 +51,11 @@ namespace SolmeTor.Core.DataSources
             // If we can't talk to the database, raise a ConnectionException
             if (!IsContextConnected(context))
             {
-                throw new DataSourceException("Lost connection with DataStore.", DataSourceExceptionType.ConnectionError, null, ex);
+                throw new DataSourceException("Lost connection with DataStore.", DataSourceExceptionType.ConnectionException, null, ex);
             }
 
             // Otherwise raise a generic data source exception
-            throw new DataSourceException("DataStore Exception: " + ex.ToString(), DataSourceExceptionType.GenericError, null, ex);
+            throw new DataSourceException("DataStore Exception: " + ex.ToString(), DataSourceExceptionType.DataStoreException, null, ex);
         }
 
         protected bool IsContextConnected(DataContext context)

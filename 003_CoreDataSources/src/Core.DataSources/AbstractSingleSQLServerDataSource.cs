@@ -19,12 +19,12 @@ namespace SolmeTor.Core.DataSources
             }
             catch (Exception ex)
             {
-                throw new DataSourceException("Error connecting to database", DataSourceExceptionType.ConnectionError, null, ex);
+                throw new DataSourceException("Error connecting to database", DataSourceExceptionType.ConnectionException, null, ex);
             }
 
             if (Context == null)
             {
-                throw new DataSourceException("Error connecting to database", DataSourceExceptionType.ConnectionError, null);
+                throw new DataSourceException("Error connecting to database", DataSourceExceptionType.ConnectionException, null);
             }
         }
 

@@ -85,7 +85,7 @@ namespace SolmeTor.Core.Drivers
         public override void Connect(TWebServiceLocation webServiceLocation, ApplicationInstance applicationInstance)
         {
             base.Connect(webServiceLocation, applicationInstance);
-            ChangeConnectedDriverStatus(RemoteStatus.NotConnected);
+            ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection);
         }
 
         public override void Disconnect()
@@ -109,7 +109,7 @@ namespace SolmeTor.Core.Drivers
                     return;
                 }
                 this.Cleanup();
-                this.ChangeConnectedDriverStatus(RemoteStatus.NotConnected);
+                this.ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection);
             }
         }
 
@@ -142,7 +142,7 @@ namespace SolmeTor.Core.Drivers
                 bool shouldKeepAlive = false;
                 lock (this._CheckStatusLock)
                 {
-                    if (this.RemoteDriverStatus == RemoteStatus.NotConnected)
+                    if (this.RemoteDriverStatus == RemoteStatus.PendingReconnection)
                     {
                         this.ChangeConnectedDriverStatus(RemoteStatus.Connecting);
                         shouldConnect = true;

@@ -80,7 +80,7 @@ namespace SolmeTor.Core.Drivers
                 && this.RemoteDriverStatus == RemoteStatus.Connecting)
             {
                 this.Cleanup();
-                this.ChangeConnectedDriverStatus(RemoteStatus.NotConnected);
+                this.ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection);
             }
         }
 
@@ -123,7 +123,7 @@ namespace SolmeTor.Core.Drivers
                     if (this.RemoteDriverStatus == RemoteStatus.Connected)
                     {
                         this.Cleanup();
-                        this.ChangeConnectedDriverStatus(RemoteStatus.NotConnected, "Connection Lost, Re-connecting...");
+                        this.ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection, "Connection Lost, Re-connecting...");
                     }
 
                     return true;
@@ -184,11 +184,11 @@ namespace SolmeTor.Core.Drivers
                         break;
                     case CommunicationState.Closed:
                         this.Cleanup();
-                        this.ChangeConnectedDriverStatus(RemoteStatus.NotConnected, "Connection Closed, attempting to re-connect.");
+                        this.ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection, "Connection Closed, attempting to re-connect.");
                         break;
                     case CommunicationState.Faulted:
                         this.Cleanup();
-                        this.ChangeConnectedDriverStatus(RemoteStatus.NotConnected, "Connection faulted, attempting to re-connect.");
+                        this.ChangeConnectedDriverStatus(RemoteStatus.PendingReconnection, "Connection faulted, attempting to re-connect.");
                         break;
                 }
             }

@@ -5,10 +5,7 @@ using SolmeTor.Core.Foundation.Models;
 using ServiceStack.ServiceClient.Web;
 using System.ServiceModel;
 using SolmeTor.Core.Extensions;
-using SolmeTor.Core.Drivers.Helpers;
-using SolmeTor.Core.Drivers.Models.Errors;
 using SolmeTor.Core.Drivers.Models.Results;
-using SolmeTor.Core.Utilities;
 using System.Threading.Tasks;
 
 

@@ -71,7 +71,7 @@ namespace SolmeTor.Core
                 if (_Task == null)
                     return StartOrWait();
 
-                var _Task1 = TaskRestart(_Task);
+                var _Task1 = _Restart = TaskRestart(_Task);
                 _Task1.ContinueWith(TaskReset);
 
                 return _Task1;

@@ -108,7 +108,7 @@ namespace SolmeTor.Core
                     case ConversionType.Interface:
                     case ConversionType.Method:
                         var model = Activator.CreateInstance(modelType);
-                        return conversion.FromThing.Info.Invoke(model, new[] { thing });
+                        return conversion.FromThing.Info.Invoke(model, new[] { thing }) ?? model;
                     default:
                         throw new ArgumentException("Specified model is not IThingModel<T> nor has a method that is decorated with ToThing attribute nor decorated with ThingModel attribute for the specified type");
                 }
@@ -351,7 +351,7 @@ namespace SolmeTor.Core
                 return new AttrMap()
                     {
                         Properties = GetPropertyMappings(key)
-                        .GroupBy(a => a.ThingProperty)
+                        .GroupBy(a => (object)a.ThingProperty ?? a.ExtendedDataKey)
                         .Select(
                             b =>
                             b.OrderBy(a => a.ModelProperty.DeclaringType, TypeExtension._TopMostTypeComparer)

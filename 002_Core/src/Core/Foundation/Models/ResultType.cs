@@ -13,5 +13,7 @@ namespace SolmeTor.Core.Foundation.Models
         DeserializationError,
         DataLogicError,
         ArgumentError,
+        Warning,
+        Information,
     }
 }

@@ -9,8 +9,6 @@ using SolmeTor.Core.Extensions;
 using SolmeTor.Core.Foundation.Models;
 using SolmeTor.Core.Drivers.Models.Results;
 
-using TaskExtra = Microsoft.Threading.Tasks.TaskEx;
-
 namespace SolmeTor.Core.Drivers.WebServices
 {
     public class AbstractRestWebServiceDriver<TWebServiceLocation> : AbstractDisconnectedWebServiceDriver<TWebServiceLocation>

@@ -24,7 +24,7 @@ namespace SolmeTor.Core.Models
 
         public static implicit operator T(AbstractThingModel<T> model)
         {
-            return ThingExtension.ToThing(model);
+            return ThingExtension.ToThing<T>(model);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using ServiceStack.DesignPatterns.Model;
 
 namespace SolmeTor.Core.Models
 {

@@ -1,0 +1,9 @@
+namespace SolmeTor.Core.Models
+{
+    /// <summary>
+    /// Marks a Thing.
+    /// </summary>
+    public interface IThing
+    {
+    }
+}
