@@ -215,7 +215,7 @@ namespace SolmeTor.Core.Helpers
                 var ret0 = new Name();
 
                 // see if we can parse ${last} ${suffix}
-                if (TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Last, NameStructurePart.Suffix) || TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Suffix, NameStructurePart.Last))
+                if ((TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Last, NameStructurePart.Suffix) && ret0.Suffix != null) || (TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Suffix, NameStructurePart.Last) && ret0.Suffix != null))
                 {
                     remainder = ret0.LastName;
                     suffix = ret0.Suffix;

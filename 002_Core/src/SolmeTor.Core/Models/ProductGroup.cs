@@ -51,6 +51,7 @@ namespace SolmeTor.Core.Models
 					});
 				case ProductGroup.RMS:
 					return new List<SmartApplicationId>(new SmartApplicationId[] {
+						SmartApplicationId.MobileForms,
 						SmartApplicationId.RMS
 					});
 				default:
