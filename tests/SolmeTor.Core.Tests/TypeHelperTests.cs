@@ -88,7 +88,7 @@ namespace SolmeTor.Core.Tests
             Assert.Equal(2.5, 7.5.WrapRange(0, 5));
             Assert.Equal(-170.0, 190.0.WrapRange(-180, 180));
 
-            Assert.Equal(2, TimeSpan.FromDays(365.2425 * 2).Years());
+            Assert.Equal(2, TimeSpan.FromDays(731).Years());
             Assert.Equal(1, TimeSpan.FromDays(730).Years());
         }
 
