@@ -15,6 +15,7 @@ namespace SolmeTor.Core.Tests
         public class RecordingErrorService : DisposableObject, IErrorService
         {
             public readonly List<string> Calls = new List<string>();
+            public readonly List<Exception> Exceptions = new List<Exception>();
 
             public string Name
             {
@@ -24,6 +25,7 @@ namespace SolmeTor.Core.Tests
             public void DisplayError(string message, string title = null, Exception exception = null, string fullError = null)
             {
                 this.Calls.Add("Display " + message);
+                this.Exceptions.Add(exception);
             }
 
             public void LogError(string message, string title = null, Exception exception = null, string fullError = null)

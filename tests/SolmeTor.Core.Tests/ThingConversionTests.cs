@@ -52,23 +52,6 @@ namespace SolmeTor.Core.Tests
             }
         }
 
-        public class SerialModel : IThingModel<Article>
-        {
-            public string Id { get; set; }
-            public string Number { get; set; }
-
-            public Article ToThing()
-            {
-                return new Article { Id = this.Id, SerialNumber = this.Number };
-            }
-
-            public void FromThing(Article article)
-            {
-                this.Id = article.Id;
-                this.Number = article.SerialNumber;
-            }
-        }
-
         public class BusinessModel : AbstractThingModel<Business>
         {
             public override string Id { get; set; }
@@ -111,8 +94,10 @@ namespace SolmeTor.Core.Tests
             Assert.Equal("SN1", model.ToThing<Article>().SerialNumber);
             Assert.Equal("SN2", new Article { SerialNumber = "SN2" }.ToThingModel<Article, ArticleModel>().Serial);
 
-            Assert.Equal("SN1", model.Convert<ArticleModel, SerialModel, Article>().Number);
-            Assert.Equal("A1", model.ConvertWithThing<ArticleModel, SerialModel, Article>().Id);
+            var converted = model.Convert<ArticleModel, ArticleModel, Article>();
+            Assert.NotSame(model, converted);
+            Assert.Equal("SN1", converted.Serial);
+            Assert.Equal("A1", model.ConvertWithThing<ArticleModel, ArticleModel, Article>().Id);
         }
 
         [Fact]

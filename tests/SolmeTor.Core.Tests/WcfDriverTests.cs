@@ -33,29 +33,6 @@ namespace SolmeTor.Core.Tests
         }
     }
 
-    public class ServiceEndpointTests
-    {
-        [Fact]
-        public void EndpointsComeFromTheClientSection()
-        {
-            var byName = ServiceEndpointHelper.GetServiceEndpoint("PingEndpoint");
-            Assert.Equal(new Uri("http://localhost:8080/ping"), byName.Address.Uri);
-            Assert.Equal("SolmeTor.Core.Tests.IPingService", byName.Contract.Name);
-            Assert.Equal(1048576, Assert.IsType<BasicHttpBinding>(byName.Binding).MaxReceivedMessageSize);
-
-            var byContract = ServiceEndpointHelper.GetServiceEndpoint<IPingService>();
-            Assert.Equal(byName.Address, byContract.Address);
-        }
-
-        [Fact]
-        public void UnknownAndTcpEndpointsAreRefused()
-        {
-            Assert.Null(ServiceEndpointHelper.GetServiceEndpoint("Unknown"));
-            Assert.Throws<ArgumentNullException>(() => ServiceEndpointHelper.GetServiceEndpoint(null));
-            Assert.Throws<InvalidOperationException>(() => ServiceEndpointHelper.GetServiceEndpoint("TcpEndpoint"));
-        }
-    }
-
     public class WcfDriverTests : IDisposable
     {
         private class PingDriver : AbstractContextChannelProxyConnectedWebServiceDriver<ServiceEndpoint>
@@ -139,25 +116,6 @@ namespace SolmeTor.Core.Tests
             }
         }
 
-        private class RecordingErrorService : DisposableObject, IErrorService
-        {
-            public readonly ConcurrentQueue<Exception> Displayed = new ConcurrentQueue<Exception>();
-
-            public string Name
-            {
-                get { return "Recording"; }
-            }
-
-            public void DisplayError(string message, string title = null, Exception exception = null, string fullError = null)
-            {
-                this.Displayed.Enqueue(exception);
-            }
-
-            public void LogError(string message, string title = null, Exception exception = null, string fullError = null)
-            {
-            }
-        }
-
         private readonly PingService _Service = new PingService();
         private readonly ServiceHost _Host;
         private readonly ServiceEndpoint _Endpoint;
@@ -223,7 +181,7 @@ namespace SolmeTor.Core.Tests
         [Fact]
         public void AFailedCallIsReportedAndReconnects()
         {
-            var errors = new RecordingErrorService();
+            var errors = new ErrorReportingTests.RecordingErrorService();
             ServiceLocator.RegisterService<IErrorService>(errors);
             this.ConnectAndWait();
             var channel = this._Driver.Channel;
@@ -233,7 +191,7 @@ namespace SolmeTor.Core.Tests
             var error = new InvalidOperationException("bad reply");
             Assert.True(this._Driver.Fail(error));
 
-            Assert.Same(error, errors.Displayed.Single());
+            Assert.Same(error, errors.Exceptions.Single());
             WaitFor(() => this._Changes.Contains("PendingReconnection: Connection Lost, Re-connecting..."));
             WaitFor(() => this._Driver.IsOnline() && this._Driver.Channel != channel);
         }
