@@ -16,7 +16,8 @@ namespace SolmeTor.Core.Tests
     public class DataSourceTests
     {
         // No SQL Server runs here: every connection string points at a closed port on this machine.
-        private static readonly string Unreachable = "Server=127.0.0.1," + TestServer.FreePort() + ";Database=Reports;User Id=sa;Password=none;Connect Timeout=2";
+        // Enlist=false keeps Open from reading Transaction.Current, which Mono can leave broken on a pool thread after WCF calls.
+        private static readonly string Unreachable = "Server=127.0.0.1," + TestServer.FreePort() + ";Database=Reports;User Id=sa;Password=none;Connect Timeout=2;Enlist=false";
 
         private class ReportSource : AbstractSingleORMLiteDataSource
         {
