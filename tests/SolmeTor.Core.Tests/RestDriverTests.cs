@@ -91,7 +91,7 @@ namespace SolmeTor.Core.Tests
         }
 
         [Fact]
-        public async Task ObsoleteSendRequestRaisesTheResultEvent()
+        public void ObsoleteSendRequestRaisesTheResultEvent()
         {
             var results = new BlockingCollection<ResultEventArgs<LookupRequest, GenericResult>>();
             var request = new LookupRequest();

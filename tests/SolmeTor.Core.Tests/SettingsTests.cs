@@ -38,7 +38,7 @@ namespace SolmeTor.Core.Tests
         }
 
         [Fact]
-        public void SettingsLoadFromAFileAndRaiseDefaultSettingsLoaded()
+        public async Task SettingsLoadFromAFileAndRaiseDefaultSettingsLoaded()
         {
             var file = Path.GetTempFileName();
             File.WriteAllText(file, SETTINGS);
@@ -47,7 +47,7 @@ namespace SolmeTor.Core.Tests
                 var settings = new SettingsService();
                 var loaded = WatchLoaded(settings);
                 settings.Connect(file, null);
-                Assert.True(loaded.Wait(5000));
+                await loaded.TimeoutAfter(TimeSpan.FromSeconds(5));
                 AssertSettings(settings);
             }
             finally
