@@ -51,6 +51,11 @@ namespace SolmeTor.Core.Tests
                 get { return this._Channel; }
             }
 
+            /// <summary>
+            /// Lets keep-alives succeed without a call, so that a test's own close of the channel is the only failure.
+            /// </summary>
+            public volatile bool SkipKeepAlive;
+
             public bool Fail(Exception error)
             {
                 return this.CleanupFailedOperation(error);
@@ -91,6 +96,11 @@ namespace SolmeTor.Core.Tests
 
             protected override void ProxyKeepAlive()
             {
+                if (this.SkipKeepAlive)
+                {
+                    this.KeepAliveCompleted(true);
+                    return;
+                }
                 try
                 {
                     this._Channel.Ping("keep alive");
@@ -171,6 +181,7 @@ namespace SolmeTor.Core.Tests
         {
             this.ConnectAndWait();
             var channel = this._Driver.Channel;
+            this._Driver.SkipKeepAlive = true;
 
             ((ICommunicationObject)channel).Close();
 
