@@ -26,7 +26,7 @@ namespace SolmeTor.Core.Tests
         [InlineData(360.1)]
         public void BearingsOutsideTheCircleAreRefused(double bearing)
         {
-            Assert.Throws<ArgumentException>(() => new GeoVector().BearingDegreesToName(bearing));
+            Assert.Equal("bearing", Assert.Throws<ArgumentException>(() => new GeoVector().BearingDegreesToName(bearing)).ParamName);
         }
 
         [Theory]

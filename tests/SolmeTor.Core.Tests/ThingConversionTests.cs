@@ -52,6 +52,11 @@ namespace SolmeTor.Core.Tests
             }
         }
 
+        public class RawVehicleCreator : ThingCreator<Vehicle>
+        {
+            public RawVehicleCreator() : base("raw", raw => new Vehicle { Tag = (string)raw }) { }
+        }
+
         public class BusinessModel : AbstractThingModel<Business>
         {
             public override string Id { get; set; }
@@ -126,6 +131,8 @@ namespace SolmeTor.Core.Tests
         {
             var creator = new ThingCreator<Person>("Public", raw => new Person { LastName = (string)raw });
             Assert.Equal("Public", creator.ToThing().LastName);
+            Assert.Equal("raw", new RawVehicleCreator().ToThing<Vehicle>().Tag);
+            Assert.Throws<ArgumentException>(() => new Vehicle().ToThingModel<Vehicle, RawVehicleCreator>());
 
             var association = new ThingAssociation<Vehicle>("ABC", raw => new Vehicle { Tag = (string)raw }, new[] { creator });
             Assert.Equal("ABC", association.ToThing().Tag);

@@ -22,7 +22,7 @@ namespace SolmeTor.Core.Models
 		public string BearingDegreesToName(double bearing)
 		{
 			if (bearing > 360 || bearing < 0)
-				throw new ArgumentException("bearing", "bearing must be between 0 and 360 degrees.");
+				throw new ArgumentException("bearing must be between 0 and 360 degrees.", "bearing");
 
 			var direction = this.BearingDegressToDirection(bearing);
 			switch (direction)

@@ -132,7 +132,8 @@ namespace SolmeTor.Core
                 if (DetermineThingModelInterface(modelType, thingType, out toThingModelInterfaceMethod, out fromThingModelInterfaceMethod))
                 {
                     toThingMaps.Add(new ConversionMap { Type = ConversionType.Interface, ConversionReferenceType = toThingModelInterfaceMethod.DeclaringType, Info = toThingModelInterfaceMethod });
-                    fromThingMaps.Add(new ConversionMap { Type = ConversionType.Interface, ConversionReferenceType = fromThingModelInterfaceMethod.DeclaringType, Info = fromThingModelInterfaceMethod });
+                    if (fromThingModelInterfaceMethod != null)
+                        fromThingMaps.Add(new ConversionMap { Type = ConversionType.Interface, ConversionReferenceType = fromThingModelInterfaceMethod.DeclaringType, Info = fromThingModelInterfaceMethod });
                 }
 
                 MethodInfo toThingMethod;
