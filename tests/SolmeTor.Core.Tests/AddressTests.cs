@@ -47,6 +47,15 @@ namespace SolmeTor.Core.Tests
             Assert.Equal("il", address.State);
             Assert.Equal("60601-1234", address.ZipCode);
             Assert.Equal("77 N Lake Shore Drive NW 12", address.StreetLine);
+            Assert.Equal("77 N Lake Shore Drive NW", address.CalculatedAddressLine1);
+        }
+
+        [Fact]
+        public void AddressWithoutAFullStreetWritesItsApartmentOnce()
+        {
+            var address = new Address { StreetNumber = "123", StreetName = "Main", StreetSuffix = "St", Type = "Apt", ApartmentLotNo = "4B" };
+
+            Assert.Equal("123 Main St\nApt 4B", address.ToString());
         }
 
         [Fact]

@@ -79,6 +79,20 @@ namespace SolmeTor.Core.Tests
             Assert.Equal(utc, 86410L.FromEPOCH().ToUniversalTime());
             Assert.Equal(86410, utc.ToEPOCH());
             Assert.InRange(DateTimeUtil.CurrentEpoch - DateTime.UtcNow.ToEPOCH(), -1, 1);
+
+            // A summer date in a zone with daylight-saving time.
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.Equal(new DateTime(2020, 7, 1, 0, 0, 0, DateTimeKind.Utc), DateTimeUtil.FromEPOCH(1593561600).ToUniversalTime());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

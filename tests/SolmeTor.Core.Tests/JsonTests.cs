@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using SolmeTor.Core.Extensions;
@@ -22,6 +23,9 @@ namespace SolmeTor.Core.Tests
             var back = json.FromJSON<Vehicle>();
             Assert.Equal("Ford", back.Make);
             Assert.Equal("Red truck", back.Description);
+
+            var created = new DateTime(2020, 7, 1, 12, 30, 0, DateTimeKind.Utc);
+            Assert.Equal(created, new ImageMetadata { CreatedDateTime = created }.ToJSON().FromJSON<ImageMetadata>().CreatedDateTime);
         }
 
         [Fact]
@@ -45,11 +49,13 @@ namespace SolmeTor.Core.Tests
         public void JArraysAndJValuesGoThroughServiceStackAsRawJson()
         {
             new Thing();
-            var values = new Dictionary<string, JValue> { { "on", new JValue(true) }, { "count", new JValue(3) }, { "name", new JValue("x") } };
+            var values = new Dictionary<string, JValue> { { "on", new JValue(true) }, { "count", new JValue(3) }, { "name", new JValue("x") }, { "street", new JValue("12 Main St") }, { "remark", new JValue("true story") } };
             var backValues = ServiceStackJson.DeserializeFromString<Dictionary<string, JValue>>(ServiceStackJson.SerializeToString(values));
             Assert.Equal(JTokenType.Boolean, backValues["on"].Type);
             Assert.Equal(3L, backValues["count"].Value);
             Assert.Equal("x", backValues["name"].Value);
+            Assert.Equal("12 Main St", backValues["street"].Value);
+            Assert.Equal("true story", backValues["remark"].Value);
 
             var arrays = new Dictionary<string, JArray> { { "list", new JArray(1, "two") } };
             var backArrays = ServiceStackJson.DeserializeFromString<Dictionary<string, JArray>>(ServiceStackJson.SerializeToString(arrays));

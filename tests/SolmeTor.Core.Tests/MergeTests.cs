@@ -24,6 +24,8 @@ namespace SolmeTor.Core.Tests
             [DataMember] public int Count { get; set; }
             [DataMember] public Part Part { get; set; }
             [DataMember] public List<Part> Parts { get; set; }
+            [DataMember] public List<int> Numbers { get; set; }
+            [DataMember] public List<string> Tags { get; set; }
             public string NotAMember { get; set; }
         }
 
@@ -131,6 +133,12 @@ namespace SolmeTor.Core.Tests
             Assert.NotSame(box.Part, deep.Part);
             Assert.Equal("new b", deep.Part.B);
             Assert.NotSame(box.Parts[0], deep.Parts[0]);
+
+            box.Numbers = new List<int> { 1, 2 };
+            box.Tags = new List<string> { "x" };
+            deep = CloneObject(box, CloneOptionFlag.DeepClone);
+            Assert.Equal(new List<int> { 1, 2 }, deep.Numbers);
+            Assert.Equal(new List<string> { "x" }, deep.Tags);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace SolmeTor.Core.Tests
         [Theory]
         [InlineData("John Quincy Public", "John", "Quincy", "Public", null)]
         [InlineData("John Public", "John", null, "Public", null)]
+        [InlineData(" John Public ", "John", null, "Public", null)]
         [InlineData("Public, John Q", "John", "Q", "Public", null)]
         [InlineData("Public Jr, John Q", "John", "Q", "Public", "Jr")]
         [InlineData("Public, John Q. Jr.", "John", "Q", "Public", "Jr")]

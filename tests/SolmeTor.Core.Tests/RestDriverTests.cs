@@ -30,6 +30,11 @@ namespace SolmeTor.Core.Tests
                 return this.SendRequestAsync<LookupRequest, GenericResult>(method, request, translation);
             }
 
+            public Task<GenericResult> LookupWithin(TimeSpan clientTimeout)
+            {
+                return this.SendRequestAsync<LookupRequest, GenericResult>("lookup", new LookupRequest(), null, clientTimeout);
+            }
+
             public Task<RawStreamResult> LookupStream(LookupRequest request)
             {
                 return this.SendRequestForStreamAsync("stream", request);
@@ -128,6 +133,23 @@ namespace SolmeTor.Core.Tests
             Assert.Equal(ResultType.Warning, result.Type);
             Assert.Equal("Internal Server Error", result.Message);
             Assert.Single(this._Server.Requests);
+
+            this._Server.Reply("lookup", 500, "");
+            var error = await Assert.ThrowsAsync<ResultException>(() => this._Driver.LookupRaw(new LookupRequest()).TimeoutAfter(Wait));
+            Assert.Equal(ResultType.Warning, error.Result.Type);
+            Assert.Equal("Internal Server Error", error.Message);
+        }
+
+        [Fact]
+        public async Task OnlyABadUrlIsAWarningWhenTheCallCannotStart()
+        {
+            var driver = new LookupDriver();
+            driver.Connect("nohttp://server/", null);
+            var result = await driver.Lookup("lookup", new LookupRequest());
+            Assert.Equal(ResultType.Warning, result.Type);
+            Assert.Equal("Badly-formed web service URL:\nnohttp://server/lookup", result.Message);
+
+            await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => this._Driver.LookupWithin(TimeSpan.FromDays(30)));
         }
 
         [Fact]

@@ -55,6 +55,24 @@ namespace SolmeTor.Core.Tests
         }
 
         [Fact]
+        public async Task SingletonTaskChainsAgainAfterARestartOfAFinishedRun()
+        {
+            var started = 0;
+            var singleton = new SingletonTask(async () => { await Task.Delay(10); Interlocked.Increment(ref started); });
+
+            await singleton.StartOrWait();
+            await Task.Delay(100); // the finished run's reset goes by first
+            var restart = singleton.StartOrChain();
+            await restart.TimeoutAfter(TimeSpan.FromSeconds(5));
+            SpinWait.SpinUntil(() => singleton.Wait() == restart, 5000);
+
+            var next = singleton.StartOrChain();
+            Assert.NotSame(restart, next);
+            await next.TimeoutAfter(TimeSpan.FromSeconds(5));
+            Assert.Equal(3, started);
+        }
+
+        [Fact]
         public void ThreadHelperRunsInTheBackgroundAndAfterADelay()
         {
             var caller = Thread.CurrentThread.ManagedThreadId;

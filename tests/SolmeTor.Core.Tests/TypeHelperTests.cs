@@ -33,7 +33,8 @@ namespace SolmeTor.Core.Tests
         [Fact]
         public void FindTopImplementingTypeNeedsAnImplementedInterface()
         {
-            Assert.Equal(typeof(ConsoleErrorService), typeof(ConsoleErrorService).FindTopImplementingType<IDisposable>("Dispose"));
+            Assert.Equal(typeof(AbstractDisposableObject), typeof(ConsoleErrorService).FindTopImplementingType<IDisposable>("Dispose"));
+            Assert.Equal(typeof(ConsoleErrorService), typeof(ConsoleErrorService).FindTopImplementingType<IErrorService>("LogError"));
             Assert.Null(((Type)null).FindTopImplementingType<IDisposable>("Dispose"));
             Assert.Throws<ArgumentException>(() => typeof(string).FindTopImplementingType<IDisposable>("Dispose"));
             Assert.Throws<ArgumentException>(() => typeof(string).FindTopImplementingType<object>("ToString"));

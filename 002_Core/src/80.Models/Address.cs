@@ -309,7 +309,7 @@ namespace SolmeTor.Core.Models
                 {
                     if (String.IsNullOrWhiteSpace(Street))
                     {
-                        return StreetLine;
+                        return StreetLineShort;
                     }
 
                     var address = new StringBuilder();
@@ -325,6 +325,11 @@ namespace SolmeTor.Core.Models
                     }
                     
                     address.Append(Street);
+
+                    if (StreetPostDirection != Direction.None)
+                    {
+                        address.Append(' ').Append(StreetPostDirection.ToCode());
+                    }
 
                     return address.ToString();
                 }

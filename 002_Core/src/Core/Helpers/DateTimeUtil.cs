@@ -322,7 +322,7 @@ namespace SolmeTor.Core.Helpers
         public static DateTime FromEPOCH(long epoch)
         {
             var e = _EPOCH;
-            return e.ToLocalTime().AddSeconds(epoch);
+            return e.AddSeconds(epoch).ToLocalTime();
         }
 
         public static long CurrentEpoch => DateTime.Now.ToEPOCH();

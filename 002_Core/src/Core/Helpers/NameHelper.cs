@@ -531,7 +531,7 @@ namespace SolmeTor.Core.Helpers
             strName = _NormalizeSpaces.Replace(strName, " ");    // remove extra spaces
             strName = _NormalizeCommas.Replace(strName, ",");    // remove all spaces around commas
 
-            return strName;
+            return strName.Trim();
         }
 
         private static bool IsSuffix(string suffix)

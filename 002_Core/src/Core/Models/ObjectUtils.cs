@@ -273,9 +273,9 @@ namespace SolmeTor.Core.Models
 
         private static object _CloneObject(object obj, CloneOptionFlag optionFlags)
         {
-            if (obj == null)
+            if (obj == null || obj is string || obj.GetType().IsValueType)
             {
-                return null;
+                return obj;
             }
 
             object copy = Activator.CreateInstance(obj.GetType());

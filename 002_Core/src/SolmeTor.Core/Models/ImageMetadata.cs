@@ -12,7 +12,7 @@ namespace SolmeTor.Core.Models
 	{
 		[DataMember(Name = "CreatedDateTime")]
 		[Display(Name = "Created Date/Time")]
-		public bool CreatedDateTime { get; set; }
+		public DateTime? CreatedDateTime { get; set; }
 		[DataMember(Name = "ImageType")]
 		[Display(Name = "Image Type")]
 		public ImageType ImageType { get; set; }

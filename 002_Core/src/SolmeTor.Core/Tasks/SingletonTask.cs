@@ -87,13 +87,14 @@ namespace SolmeTor.Core
 
         // Invoked when the _Task finished...
         // Will reset the task (but only if a restart was initiated in the meantime!)...
+        // Invoked as well when the _Restart finished, which makes it the current task.
         private void TaskReset(Task completedTask)
         {
             lock (_Lock)
             {
 
-                // If the current task completed, BUT an restart was invoked
-                if (_Task == completedTask && _Restart != null)
+                // If the current task completed, BUT an restart was invoked, or the restart itself completed
+                if ((_Task == completedTask || _Restart == completedTask) && _Restart != null)
                 {
                     _Task = _Restart;
                     _Restart = null;

@@ -24,7 +24,7 @@ public static class TypeUtil
             throw new ArgumentException("The specified type does not implement the specified interface");
         }
 
-        var interfaces = type.GetInterfaces();
+        var interfaces = type.GetInterfaces().Except(type.BaseType?.GetInterfaces() ?? Type.EmptyTypes);
         if (interfaces.Contains(interfaceType))
         {
             return type;

@@ -75,7 +75,8 @@ namespace SolmeTor.Core.Serialization
                     using (var sr = new StringReader(s.ToLower()))
                     using (var reader = new JsonTextReader(sr))
                     {
-                        return (JValue)JValue.ReadFrom(reader);
+                        var value = (JValue)JValue.ReadFrom(reader);
+                        if (!reader.Read()) return value;
                     }
                 }
                 catch (Exception)

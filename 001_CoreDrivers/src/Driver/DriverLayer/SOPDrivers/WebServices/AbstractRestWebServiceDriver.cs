@@ -241,7 +241,7 @@ namespace SolmeTor.Core.Drivers.WebServices
                         res.FullError = ex.ToString();
                     }
 
-                    tcs.SetResult(result);
+                    tcs.SetException(res.ToException());
                 };
 
             client.StoreCookies = false;
@@ -298,7 +298,7 @@ namespace SolmeTor.Core.Drivers.WebServices
             };
 
             errorResult = result;
-            return true;
+            return ex is UriFormatException || ex is NotSupportedException;
         }
     }
 }
