@@ -44,12 +44,12 @@ namespace SolmeTor.Core
                 if (_Task != null)
                     return _Task;
 
-                var _Task1 = _TaskStarter();
-                _Task = _Task1;
+                var task = _TaskStarter();
+                _Task = task;
 
-                _Task1.ContinueWith(TaskReset);
+                task.ContinueWith(TaskReset);
 
-                return _Task1;
+                return task;
 
             }
 
@@ -71,10 +71,10 @@ namespace SolmeTor.Core
                 if (_Task == null)
                     return StartOrWait();
 
-                var _Task1 = _Restart = TaskRestart(_Task);
-                _Task1.ContinueWith(TaskReset);
+                var restart = _Restart = TaskRestart(_Task);
+                restart.ContinueWith(TaskReset);
 
-                return _Task1;
+                return restart;
 
             }
 

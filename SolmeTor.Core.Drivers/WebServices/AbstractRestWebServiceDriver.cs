@@ -32,11 +32,11 @@ namespace SolmeTor.Core.Drivers.WebServices
                 return;
             }
 
-            var method1 = BuildTargetUri(method);
+            var targetUri = BuildTargetUri(method);
 
             using (var client = new JsonServiceClient())
             {
-                SendRequest(client, method1.ToString(), request, resultEvent, translationMethod);
+                SendRequest(client, targetUri.ToString(), request, resultEvent, translationMethod);
             }
         }
 
@@ -71,7 +71,7 @@ namespace SolmeTor.Core.Drivers.WebServices
                 return result;
             }
 
-            var method1 = BuildTargetUri(method);
+            var targetUri = BuildTargetUri(method);
 
             using (var client = new JsonServiceClient())
             {
@@ -79,14 +79,14 @@ namespace SolmeTor.Core.Drivers.WebServices
                 // send request
                 try
                 {
-                    var ret = await SendRequestAsync<TRequest, TResult>(client, method1.ToString(), request, translationMethod).ConfigureAwait(false);
+                    var ret = await SendRequestAsync<TRequest, TResult>(client, targetUri.ToString(), request, translationMethod).ConfigureAwait(false);
                     return ret;
                 }
                 catch (Exception e)
                 {
                     TResult returnedResult;
 
-                    if (HandleServiceCallException(e, method1.ToString(), out returnedResult))
+                    if (HandleServiceCallException(e, targetUri.ToString(), out returnedResult))
                     {
                         return returnedResult;
                     }
@@ -114,13 +114,13 @@ namespace SolmeTor.Core.Drivers.WebServices
                 throw new InvalidOperationException(result.Message);
             }
 
-            var method1 = BuildTargetUri(method);
+            var targetUri = BuildTargetUri(method);
 
             using (var client = new JsonServiceClient())
             {
                 client.Timeout = clientTimeout;
                 // Send request
-                return await SendRequestForRawResponseAsync(client, method1.ToString(), request).ConfigureAwait(false);
+                return await SendRequestForRawResponseAsync(client, targetUri.ToString(), request).ConfigureAwait(false);
             }    
         }
 
@@ -142,13 +142,13 @@ namespace SolmeTor.Core.Drivers.WebServices
                 throw new InvalidOperationException(result.Message);
             }
 
-            var method1 = BuildTargetUri(method);
+            var targetUri = BuildTargetUri(method);
 
             using (var client = new JsonServiceClient())
             {
                 client.Timeout = clientTimeout;
                 // send request 
-                return await SendRequestForStreamAsync(client, method1.ToString(), request).ConfigureAwait(false);
+                return await SendRequestForStreamAsync(client, targetUri.ToString(), request).ConfigureAwait(false);
             }    
         }
 

@@ -212,13 +212,13 @@ namespace SolmeTor.Core.Helpers
                 }
 
                 // String should now look something like: "Smith Bob II" or "II Smith Bob"
-                var ret0 = new Name();
+                var name = new Name();
 
                 // see if we can parse ${last} ${suffix}
-                if ((TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Last, NameStructurePart.Suffix) && ret0.Suffix != null) || (TryParseByStructure(strNamePartWithSuffix, ret0, NameStructurePart.Suffix, NameStructurePart.Last) && ret0.Suffix != null))
+                if ((TryParseByStructure(strNamePartWithSuffix, name, NameStructurePart.Last, NameStructurePart.Suffix) && name.Suffix != null) || (TryParseByStructure(strNamePartWithSuffix, name, NameStructurePart.Suffix, NameStructurePart.Last) && name.Suffix != null))
                 {
-                    remainder = ret0.LastName;
-                    suffix = ret0.Suffix;
+                    remainder = name.LastName;
+                    suffix = name.Suffix;
                     return true;
                 }
             }

@@ -24,7 +24,7 @@ namespace SolmeTor.Core.Models
 			if (bearing > 360 || bearing < 0)
 				throw new ArgumentException("bearing must be between 0 and 360 degrees.", "bearing");
 
-			var direction = this.BearingDegressToDirection(bearing);
+			var direction = this.BearingDegreesToDirection(bearing);
 			switch (direction)
 			{
 				case CompassDirection.N:
@@ -69,7 +69,7 @@ namespace SolmeTor.Core.Models
 			N, NNE, NE, ENE, E, ESE, SE, SSE, S, SSW, SW, WSW, W, WNW, NW, NNW
 		}
 
-		private CompassDirection BearingDegressToDirection(double bearing)
+		private CompassDirection BearingDegreesToDirection(double bearing)
 		{
 			var segment = (int)((bearing / 22.5) + .5) % 16;
 			return (CompassDirection)segment;

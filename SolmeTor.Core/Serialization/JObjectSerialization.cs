@@ -89,22 +89,22 @@ namespace SolmeTor.Core.Serialization
                 s = String.Concat("\"", s, "\"");
             }
 
-            using (var sr1 = new StringReader(s))
-            using (var reader = new JsonTextReader(sr1))
+            using (var sr = new StringReader(s))
+            using (var reader = new JsonTextReader(sr))
             {
                 return (JValue)JValue.ReadFrom(reader);
             }
         }
-        static string SerializeJValue(JValue jObject)
+        static string SerializeJValue(JValue jValue)
         {
-            if (jObject == null)
+            if (jValue == null)
             {
                 return null;
             }
             using (var sw = new StringWriter())
             using (var writer = new JsonTextWriter(sw))
             {
-                jObject.WriteTo(writer);
+                jValue.WriteTo(writer);
                 return sw.ToString();
             }
         }
