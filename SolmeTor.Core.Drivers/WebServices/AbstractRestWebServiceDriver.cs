@@ -79,8 +79,7 @@ namespace SolmeTor.Core.Drivers.WebServices
                 // send request
                 try
                 {
-                    var ret = await SendRequestAsync<TRequest, TResult>(client, targetUri.ToString(), request, translationMethod).ConfigureAwait(false);
-                    return ret;
+                    return await SendRequestAsync<TRequest, TResult>(client, targetUri.ToString(), request, translationMethod).ConfigureAwait(false);
                 }
                 catch (Exception e)
                 {

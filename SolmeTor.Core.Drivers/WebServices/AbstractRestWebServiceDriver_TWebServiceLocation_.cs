@@ -290,14 +290,13 @@ namespace SolmeTor.Core.Drivers.WebServices
         protected bool HandleServiceCallException<TResult>(Exception ex, string uri, out TResult errorResult)
             where TResult : IResult, new()
         {
-            TResult result = new TResult
+            errorResult = new TResult
             {
                 Type = ResultType.Warning,
                 Message = string.Format("Badly-formed web service URL:\n{0}", uri),
                 FullError = ex.ToString()
             };
 
-            errorResult = result;
             return ex is UriFormatException || ex is NotSupportedException;
         }
     }

@@ -30,7 +30,7 @@ namespace SolmeTor.Core.Extensions
         /// <returns></returns>
         public static int WrapRange(this int value, int start, int end)
         {
-            return (int)WrapRange((double)value, (double)start, (double)end);
+            return (int)WrapRange((double)value, start, end);
         }
     }
 }

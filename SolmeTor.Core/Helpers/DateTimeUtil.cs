@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Diagnostics.Contracts;
-using static SolmeTor.Core.Helpers.DateTimeUtil;
 
 using System;
 
@@ -35,9 +34,7 @@ namespace SolmeTor.Core.Helpers
             {
                 return null;
             }
-            var dPart = datePart ?? emptyDateTime;
-            var tPart = timePart ?? emptyDateTime;
-            return MergeDateTimeParts(dPart, tPart);
+            return MergeDateTimeParts(datePart ?? emptyDateTime, timePart ?? emptyDateTime);
         }
 
         /// <summary>
@@ -321,8 +318,7 @@ namespace SolmeTor.Core.Helpers
         /// <returns>A localized <see cref="DateTime"/></returns>
         public static DateTime FromEPOCH(long epoch)
         {
-            var e = _EPOCH;
-            return e.AddSeconds(epoch).ToLocalTime();
+            return _EPOCH.AddSeconds(epoch).ToLocalTime();
         }
 
         public static long CurrentEpoch => DateTime.Now.ToEPOCH();

@@ -187,8 +187,7 @@ namespace SolmeTor.Core.Models
 
                 if (destination is IList)
                 {
-                    var dest = Activator.CreateInstance(destination.GetType());
-                    var list = (IList)dest;
+                    var list = (IList)Activator.CreateInstance(destination.GetType());
 
                     foreach (var item in sourceCollection)
                     {
