@@ -39,11 +39,11 @@ namespace SolmeTor.Core.Drivers
                 {
                     if (this._ConnectToWebServiceTimeout != null)
                     {
-                      this._ConnectToWebServiceTimeout.Change(CONNECT_TIMEOUT, -1);
+                      this._ConnectToWebServiceTimeout.Change(CONNECT_TIMEOUT, Timeout.Infinite);
                     }
                     else
                     {
-                        this._ConnectToWebServiceTimeout = new Timer(this.ConnectToWebServiceTimeout, null, CONNECT_TIMEOUT, -1);
+                        this._ConnectToWebServiceTimeout = new Timer(this.ConnectToWebServiceTimeout, null, CONNECT_TIMEOUT, Timeout.Infinite);
                     }
                 }
 

@@ -37,7 +37,7 @@ namespace SolmeTor.Core.Helpers
                         t.Dispose();
                     } 
                 }
-            }, null, delay, TimeSpan.FromMilliseconds(-1));
+            }, null, delay, System.Threading.Timeout.InfiniteTimeSpan);
         }
     }
 }
