@@ -250,7 +250,7 @@ namespace SolmeTor.Core.Drivers.WebServices
             return tcs.Task;
         }
 
-        // Service Stack reports connection problems only through the exception message,
+        // ServiceStack reports connection problems only through the exception message,
         // so the exact message is checked to decide whether the call is tried again.
         private bool IsConnectionError(Exception ex)
         {

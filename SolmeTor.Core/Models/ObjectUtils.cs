@@ -108,7 +108,7 @@ namespace SolmeTor.Core.Models
 
         #endregion
 
-        #region Coneing/Merging
+        #region Cloning/Merging
         /// <summary>
         /// Merges the properties of two objects using the properties of destination priortizing source if they exist
         /// </summary>
@@ -247,7 +247,7 @@ namespace SolmeTor.Core.Models
                 return destination;
             }
         }
-        #endregion Coneing/Merging
+        #endregion Cloning/Merging
 
         #region Cloning
 

@@ -4,7 +4,7 @@ using SolmeTor.Core.Foundation.Enums;
 namespace SolmeTor.Core.Foundation.Drivers
 {
     /// <summary>
-    /// EventArgs garrison unit for remote driver status changes.
+    /// EventArgs class for remote driver status changes.
     /// </summary>
     public class RemoteDriverStatusChangedEventArgs : SingleValueChangedEventArgs<RemoteStatus>
     {

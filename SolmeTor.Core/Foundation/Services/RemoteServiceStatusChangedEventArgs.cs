@@ -4,7 +4,7 @@ using SolmeTor.Core.Foundation.Enums;
 namespace SolmeTor.Core.Foundation.Services
 {
     /// <summary>
-    /// EventArgs garrison unit for remote driver status changes.
+    /// EventArgs class for remote service status changes.
     /// </summary>
     public class RemoteServiceStatusChangedEventArgs :
         SingleValueChangedEventArgs<RemoteStatus>
