@@ -69,8 +69,9 @@ namespace SolmeTor.Core.Drivers
                         this._CheckTimer = new Timer(this._CheckTimer_Tick, null, STARTUP_CONNECT_DELAY, STANDARD_RECONNECT_DELAY);
                     }
                 }
-                else
+                else if (this._CheckTimer != null)
                 {
+                    this._CheckTimer.Dispose();
                     this._CheckTimer = null;
                 }
             }

@@ -72,7 +72,7 @@ namespace SolmeTor.Core.Drivers
                 {
                     return;
                 }
-                this._ConnectToWebServiceTimeout.Change(Timeout.Infinite, Timeout.Infinite);
+                this._ConnectToWebServiceTimeout.Dispose();
                 this._ConnectToWebServiceTimeout = null;
             }
 

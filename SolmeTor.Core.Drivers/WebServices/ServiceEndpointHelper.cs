@@ -47,7 +47,7 @@ namespace SolmeTor.Core.Drivers.WebServices
                 case "netTcpBinding" :
                     throw new InvalidOperationException("NetTCPBinding has been deprecated. If you need this for Core let Jordan Avery know.");
                 default:
-                    return null;
+                    throw new InvalidOperationException("Binding " + element.Binding + " is not supported.");
             }
         }
 

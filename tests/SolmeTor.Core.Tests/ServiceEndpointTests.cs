@@ -25,6 +25,7 @@ namespace SolmeTor.Core.Tests
             Assert.Null(ServiceEndpointHelper.GetServiceEndpoint("Unknown"));
             Assert.Throws<ArgumentNullException>(() => ServiceEndpointHelper.GetServiceEndpoint(null));
             Assert.Throws<InvalidOperationException>(() => ServiceEndpointHelper.GetServiceEndpoint("TcpEndpoint"));
+            Assert.Throws<InvalidOperationException>(() => ServiceEndpointHelper.GetServiceEndpoint("WsEndpoint"));
         }
     }
 }
