@@ -29,6 +29,12 @@ namespace SolmeTor.Core.DataSources
                 }
                 catch (Exception exc)
                 {
+                    if (db != null)
+                    {
+                        db.Connection.Dispose();
+                        db.Dispose();
+                        db = null;
+                    }
                     finalExc = exc;
                     tries++;
 

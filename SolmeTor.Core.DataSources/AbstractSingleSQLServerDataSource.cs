@@ -35,6 +35,7 @@ namespace SolmeTor.Core.DataSources
                 try
                 {
                     Context.Connection.Close();
+                    Context.Dispose();
                 }
                 catch
                 {

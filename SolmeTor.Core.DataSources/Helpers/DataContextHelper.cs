@@ -28,6 +28,12 @@ namespace Core.DataSources.Helpers
                 }
                 catch (Exception exc)
                 {
+                    if (db != null)
+                    {
+                        db.Connection.Dispose();
+                        db.Dispose();
+                        db = null;
+                    }
                     finalExc = exc;
                     tries++;
 

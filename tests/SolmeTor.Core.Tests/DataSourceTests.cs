@@ -48,10 +48,19 @@ namespace SolmeTor.Core.Tests
         public class CountingContext : DataContext
         {
             public static int Created;
+            public static int Disposed;
+            public static int ConnectionsDisposed;
 
             public CountingContext() : base(new SqlConnection())
             {
                 Interlocked.Increment(ref Created);
+                this.Connection.Disposed += (sender, e) => Interlocked.Increment(ref ConnectionsDisposed);
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                Interlocked.Increment(ref Disposed);
+                base.Dispose(disposing);
             }
         }
 
@@ -65,6 +74,11 @@ namespace SolmeTor.Core.Tests
             public bool IsConnected(ConnectionState state)
             {
                 return this.IsConnectedState(state);
+            }
+
+            public void Use(CountingContext context)
+            {
+                this.Context = context;
             }
         }
 
@@ -100,6 +114,8 @@ namespace SolmeTor.Core.Tests
         {
             var source = new ReportContextSource();
             var before = CountingContext.Created;
+            var disposedBefore = CountingContext.Disposed;
+            var connectionsBefore = CountingContext.ConnectionsDisposed;
 
             var error = Assert.Throws<DataSourceException>(() => source.Connect(Unreachable));
 
@@ -107,7 +123,12 @@ namespace SolmeTor.Core.Tests
             Assert.Equal("Error connecting to database", error.Message);
             Assert.Equal(3, CountingContext.Created - before);
             Assert.Throws<SqlException>(() => DataContextHelper.TryGetConnection<CountingContext>(Unreachable));
+            Assert.Equal(6, CountingContext.Disposed - disposedBefore);
+            Assert.Equal(6, CountingContext.ConnectionsDisposed - connectionsBefore);
+
+            source.Use(new CountingContext());
             source.Dispose();
+            Assert.Equal(7, CountingContext.Disposed - disposedBefore);
         }
 
         [Fact]
