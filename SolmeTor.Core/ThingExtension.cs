@@ -307,7 +307,7 @@ namespace SolmeTor.Core
                         {
                             //don't create the ExtendedData entry if the value == null
                             var val = prop.ModelProperty.GetValue(model, null);
-                            var item = val != prop.ModelProperty.PropertyType.GetDefault() ? JToken.FromObject(val) : null;
+                            var item = !Equals(val, prop.ModelProperty.PropertyType.GetDefault()) ? JToken.FromObject(val) : null;
                             if (item != null)
                             {
                                 if (thing.ExtendedData == null)

@@ -292,7 +292,7 @@ namespace SolmeTor.Core.Helpers
 
                 if (year.Length == 4)
                 {
-                    return int.TryParse(year, out parsedYear);
+                    return int.TryParse(year, out parsedYear) && (allowFutureDate || parsedYear <= DateTime.Now.Year);
                 }
             }
 

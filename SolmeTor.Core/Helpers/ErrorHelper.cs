@@ -19,7 +19,7 @@ namespace SolmeTor.Core.Helpers
             if (e == null)
                 return "";
 
-            var s = e.Message + Environment.NewLine + GetErrorString(e.InnerException);
+            var s = e.Message + Environment.NewLine + GetErrorString(e.InnerException, showStackTrace);
             if (showStackTrace && e.StackTrace != null && !s.Contains(e.StackTrace))
                 s = s + Environment.NewLine + e.StackTrace;
 

@@ -388,6 +388,8 @@ namespace SolmeTor.Core.Helpers
                             return true;
                         }
                     }
+
+                    structList.Remove(NameStructurePart.Suffix);
                 }
 
                 // whelp, it looks like there is still a namepart length mismatch

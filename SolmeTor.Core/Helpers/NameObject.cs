@@ -58,7 +58,7 @@ namespace SolmeTor.Core.Helpers
         public new string Suffix
         {
             get { return base.Suffix; }
-            set { base.Suffix = !String.IsNullOrWhiteSpace(value) ? value.Trim().ToUpper() : null; }
+            set { base.Suffix = !String.IsNullOrEmpty(value) ? value.Trim().ToUpper() : value; }
         }
         #endregion Properties
 

@@ -246,7 +246,7 @@ namespace SolmeTor.Core.Models
         {
             get
             {
-                if (_StreetLine == null)
+                if (_StreetLineShort == null)
                 {
                     String result = String.Join(
                         " ",
@@ -497,7 +497,7 @@ namespace SolmeTor.Core.Models
                     String streetName = null, suffix = null;
                     if (streetArray.Length == 1)
                     {
-                        StreetName = streetArray[0];
+                        streetName = streetArray[0];
                     }
                     else if (streetArray.Length > 1)
                     {

@@ -67,7 +67,7 @@ namespace SolmeTor.Core.Models
         /// Converts a byte array into it's object representation
         /// </summary>
         /// <param name="arrBytes">Byte array</param>
-        /// <returns>Object</returns>
+        /// <returns>Object if successful, otherwise null</returns>
         public static object ByteArrayToObject(byte[] arrBytes)
         {
             var memStream = new MemoryStream();
@@ -81,7 +81,7 @@ namespace SolmeTor.Core.Models
             }
             catch
             {
-                obj = "Unable to Deserialize object";
+                obj = null;
             }
             finally
             {
@@ -172,7 +172,7 @@ namespace SolmeTor.Core.Models
 
             if (IsCollectionType(destination.GetType()))
             {
-                if (!optionFlags.HasFlag(MergeOptionFlag.DecoupleSourceRefs))
+                if (!optionFlags.HasFlag(MergeOptionFlag.DecoupleSourceRefs) && !(destination is IList))
                 {
                     return source;
                 }
@@ -191,14 +191,14 @@ namespace SolmeTor.Core.Models
 
                     foreach (var item in sourceCollection)
                     {
-                        list.Add(_CloneObject(item, CloneOptionFlag.DeepClone));
+                        list.Add(optionFlags.HasFlag(MergeOptionFlag.DecoupleSourceRefs) ? _CloneObject(item, CloneOptionFlag.DeepClone) : item);
                     }
 
                     return list;
                 }
                 else
                 {
-                    return JObject.FromObject(source).DeepClone().ToObject(destination.GetType());
+                    return JToken.FromObject(source).DeepClone().ToObject(destination.GetType());
                 }
             }
             else

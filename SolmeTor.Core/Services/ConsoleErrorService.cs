@@ -32,7 +32,7 @@ namespace SolmeTor.Core.Services
             }
             if (exception != null)
             {
-                Console.WriteLine("Log Exception: " + exception.StackTrace);
+                Console.WriteLine("Log Exception: " + exception);
             }
             if (fullError != null)
             {

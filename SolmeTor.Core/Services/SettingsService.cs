@@ -101,6 +101,7 @@ namespace SolmeTor.Core.Services
 		    		catch (Exception e)
 		    		{
 		    			tcs.SetException(e);
+		    			return;
 		    		}
 		    		DefaultSettingsLoaded.Raise(this, true);
 		    	});

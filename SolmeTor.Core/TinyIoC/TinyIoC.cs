@@ -56,7 +56,7 @@ namespace TinyIoC
 
         public IEnumerable<TKey> Keys
         {
-            get { return _Dictionary.Keys; }
+            get { lock (_Padlock) { return _Dictionary.Keys.ToList(); } }
         }
 
         public void Dispose()

@@ -105,6 +105,10 @@ namespace SolmeTor.Core.Tests
             Assert.Equal("Broadway", address.StreetName);
             Assert.Null(address.StreetSuffix);
 
+            address = new Address { Street = "Broadway", StreetName = "Broad Way" };
+            address.InflateStreetData();
+            Assert.Equal("Broad Way", address.StreetName);
+
             address = new Address { StreetName = "Main", StreetSuffix = "St" };
             address.InflateStreetData();
             Assert.Equal("Main St", address.Street);

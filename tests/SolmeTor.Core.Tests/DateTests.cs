@@ -52,6 +52,7 @@ namespace SolmeTor.Core.Tests
         [InlineData("99", false, 1999)]
         [InlineData("99", true, 2099)]
         [InlineData("2013", false, 2013)]
+        [InlineData("2999", true, 2999)]
         public void TryParseYearExpandsTwoDigitYears(string text, bool allowFuture, int expected)
         {
             int year;
@@ -64,6 +65,7 @@ namespace SolmeTor.Core.Tests
         [InlineData("123")]
         [InlineData("ab")]
         [InlineData("20ab")]
+        [InlineData("2999")]
         public void TryParseYearRefusesOtherText(string text)
         {
             int year;

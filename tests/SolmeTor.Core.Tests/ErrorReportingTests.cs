@@ -63,7 +63,7 @@ namespace SolmeTor.Core.Tests
 
             var nl = Environment.NewLine;
             Assert.Equal("Display Title: Save" + nl + "Display Message: Disk full" + nl + "Display Full Error: IOException: disk full" + nl
-                + "Log Message: Disk full" + nl + "Log Exception: " + nl, output.ToString());
+                + "Log Message: Disk full" + nl + "Log Exception: System.Exception: x" + nl, output.ToString());
         }
 
         [Fact]

@@ -139,6 +139,11 @@ namespace SolmeTor.Core.Tests
             deep = CloneObject(box, CloneOptionFlag.DeepClone);
             Assert.Equal(new List<int> { 1, 2 }, deep.Numbers);
             Assert.Equal(new List<string> { "x" }, deep.Tags);
+
+            var parts = CloneObject(box.Parts);
+            Assert.NotSame(box.Parts, parts);
+            Assert.Same(box.Parts[0], parts[0]);
+            Assert.Equal(new[] { 1, 2 }, CloneObject(new Queue<int>(new[] { 1, 2 }), CloneOptionFlag.DeepClone));
         }
 
         [Fact]
@@ -146,7 +151,7 @@ namespace SolmeTor.Core.Tests
         {
             var text = ObjectToString(new List<string> { "a", "b" });
             Assert.Equal(new List<string> { "a", "b" }, StringToObject(text));
-            Assert.Equal("Unable to Deserialize object", ByteArrayToObject(new byte[] { 1, 2, 3 }));
+            Assert.Null(ByteArrayToObject(new byte[] { 1, 2, 3 }));
             Assert.Null(ObjectToByteArray(null));
         }
     }

@@ -31,6 +31,9 @@ namespace SolmeTor.Core.Tests
             Assert.True(NameHelper.TryParse("Smith Bob III Brian", NameAssumption.LastNameIsFirst, out name));
             Assert.Equal(new Name { FirstName = "Brian", LastName = "Smith Bob", Suffix = "III" }, name);
 
+            Assert.True(NameHelper.TryParse("Public John Quincy Adams", NameAssumption.LastNameIsFirst, out name));
+            Assert.Equal(new Name { FirstName = "John", MiddleName = "Quincy Adams", LastName = "Public" }, name);
+
             Assert.True(NameHelper.TryParse("John, Q, Public", NameAssumption.FirstNameIsFirst, out name));
             Assert.Equal(new Name { FirstName = "John", MiddleName = "Q", LastName = "Public" }, name);
 
@@ -106,6 +109,7 @@ namespace SolmeTor.Core.Tests
             Assert.Equal("JR", name.Suffix);
 
             Assert.Equal(string.Empty, NameHelper.Parse("").FirstName);
+            Assert.Equal(string.Empty, NameHelper.Parse("").Suffix);
             Assert.Equal("Bob", NameHelper.Parse("Bob Smith", (int)NameFormat.FirstMiddleLastSuffix).FirstName);
         }
     }

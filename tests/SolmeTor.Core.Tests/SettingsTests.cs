@@ -91,7 +91,9 @@ namespace SolmeTor.Core.Tests
         public async Task ABadFileFailsTheAsyncLoad()
         {
             var settings = new SettingsService();
+            var loaded = WatchLoaded(settings);
             await Assert.ThrowsAnyAsync<Exception>(() => settings.ConnectAsync(new MemoryStream(Encoding.UTF8.GetBytes("{ not json")), null));
+            Assert.NotSame(loaded, await Task.WhenAny(loaded, Task.Delay(500)));
         }
     }
 }

@@ -111,6 +111,7 @@ namespace SolmeTor.Core.Tests
             {
                 Assert.Contains(thrown.StackTrace, ErrorHelper.GetErrorString(thrown, true));
                 Assert.DoesNotContain(thrown.StackTrace, ErrorHelper.GetErrorString(thrown));
+                Assert.Contains(thrown.StackTrace, ErrorHelper.GetErrorString(new Exception("outer", thrown), true));
             }
         }
     }

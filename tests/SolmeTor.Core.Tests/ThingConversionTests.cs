@@ -15,6 +15,7 @@ namespace SolmeTor.Core.Tests
             [ThingProperty] public string LastName { get; set; }
             [ThingExtendedData("badge")] public string Badge { get; set; }
             [ThingExtendedData] public int? Shift { get; set; }
+            [ThingExtendedData] public int Rank { get; set; }
             public string Ignored { get; set; }
         }
 
